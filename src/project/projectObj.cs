@@ -34,7 +34,7 @@ namespace project
 			string errors = "";
 			DirectoryInfo folderPath = new DirectoryInfo (path);
 			DirectoryInfo[] allDirs = folderPath.GetDirectories();
-			FoldersList = allDirs.GetEnumerator();
+			FoldersList = Array.ConvertAll(allDirs, d => d.Name).GetEnumerator();
 			
 			//controllo che non manchino cartelle
 			for(i = 0; i < StructDir.Length; i++) {
@@ -46,7 +46,7 @@ namespace project
 					}
 				}
 				if(!found) {
-					errors += "Missing Folder --> " + path + "\\" + StructDir[i] + "\n";
+					errors += "Missing Folder --> " + Path.Combine(path, StructDir[i]) + "\n";
 				}
 				FoldersList.Reset();
 			}
@@ -54,11 +54,11 @@ namespace project
 			//controllo esistenza file "subsystem_idx.h"
 			StreamReader sr;
 			try {
-				sr = new StreamReader(path + "\\Coordinator\\Interface\\subsystem_idx.h");
+				sr = new StreamReader(Path.Combine(path, "Coordinator", "Interface", "subsystem_idx.h"));
 				sr.Close();
 			}
 			catch(Exception) {
-				errors += "Missing File --> " + path + "\\Coordinator\\Interface\\subsystem_idx.h" + "\n";
+				errors += "Missing File --> " + Path.Combine(path, "Coordinator", "Interface", "subsystem_idx.h") + "\n";
 			}
 
 			if(errors != "") {
@@ -74,7 +74,7 @@ namespace project
 			dirSubsysNames = new string[10000];
 			#region Kind of subsystem
 			while(FoldersList.MoveNext()) {
-				string definitionFolder = path + "\\" + FoldersList.Current.ToString().ToLower() + "\\Definition\\";
+				string definitionFolder = Path.Combine(path, FoldersList.Current.ToString(), "Definition");
 				string[] filemap = new string[8];
 				filemap[0] = FoldersList.Current.ToString().ToLower() + ".csv";
 				filemap[1] = FoldersList.Current.ToString().ToLower() + "_dataclasses.csv";
@@ -88,7 +88,7 @@ namespace project
 				try {
 					folderPathtmp = new DirectoryInfo(definitionFolder);
 					allFilestmp = folderPathtmp.GetFiles();
-					FilesLisTtmp = allFilestmp.GetEnumerator();
+					FilesLisTtmp = Array.ConvertAll(allFilestmp, f => f.Name).GetEnumerator();
 					int j;
 					for(j = 0; j < filemap.Length; j++){
 						subsysValid = false;
@@ -98,6 +98,7 @@ namespace project
 								break;
 							}
 						}
+						FilesLisTtmp.Reset();
 						if(!subsysValid)
 							break;
 					}

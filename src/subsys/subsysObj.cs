@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Runtime.CompilerServices;
 using csv;
 
@@ -46,7 +47,7 @@ namespace subsys
 			string parDir;
 			csvObj cstudio;
 			string csForStat = subsysName;
-			parDir = path + "\\" + csForStat + "\\Definition\\" + csForStat;
+			parDir = Path.Combine(path, csForStat, "Definition", csForStat);
 
 			//define all files path
 			string csPath = parDir + ".csv";
