@@ -5,10 +5,16 @@ using csv;
 
 namespace tests
 {
-	public class csvTests
+	public class csvTests : IDisposable
 	{
-		static string tempFile(string text) {
-			string p = Path.Combine(Directory.CreateTempSubdirectory().FullName, "t.csv");
+		readonly string dir = Directory.CreateTempSubdirectory().FullName;
+
+		public void Dispose() {
+			Directory.Delete(dir, true);
+		}
+
+		string tempFile(string text) {
+			string p = Path.Combine(dir, Path.GetRandomFileName());
 			File.WriteAllText(p, text);
 			return p;
 		}
@@ -37,14 +43,14 @@ namespace tests
 
 		[Fact]
 		public void missingFileIsNamed() {
-			string p = Path.Combine(Directory.CreateTempSubdirectory().FullName, "none.csv");
+			string p = Path.Combine(dir, "none.csv");
 			Exception e = Assert.Throws<NullReferenceException>(() => new csvObj(p));
 			Assert.Equal("Missing File --> " + p, e.Message);
 		}
 
 		[Fact]
 		public void writeThenReadGivesTheSame() {
-			string p = Path.Combine(Directory.CreateTempSubdirectory().FullName, "w.csv");
+			string p = Path.Combine(dir, "w.csv");
 			string[,] reserved = {{"r1", "x"}, {"r2", "y"}};
 			string[,] data = {{"", "1"}, {"", "2"}, {"", "3"}};
 			csvObj.write(p, new[] {"a", "b"}, reserved, data, 2);

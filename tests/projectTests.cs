@@ -6,12 +6,18 @@ using subsys;
 
 namespace tests
 {
-	public class projectTests
+	public class projectTests : IDisposable
 	{
+		readonly string dir = Directory.CreateTempSubdirectory().FullName;
+
+		public void Dispose() {
+			Directory.Delete(dir, true);
+		}
+
 		static readonly string[] suffixes = {"", "_dataclasses", "_defaults", "_defines", "_descriptors", "_display", "_methods", "_objects"};
 
-		static string newProject() {
-			string p = Directory.CreateTempSubdirectory().FullName;
+		string newProject() {
+			string p = dir;
 			Directory.CreateDirectory(Path.Combine(p, "Generators"));
 			Directory.CreateDirectory(Path.Combine(p, "Diagnosis"));
 			Directory.CreateDirectory(Path.Combine(p, "Coordinator", "Interface"));
