@@ -5,14 +5,8 @@ using csv;
 
 namespace tests
 {
-	public class csvTests : IDisposable
+	public class csvTests : tempFolderTests
 	{
-		readonly string dir = Directory.CreateTempSubdirectory().FullName;
-
-		public void Dispose() {
-			Directory.Delete(dir, true);
-		}
-
 		string tempFile(string text) {
 			string p = Path.Combine(dir, Path.GetRandomFileName());
 			File.WriteAllText(p, text);

@@ -6,14 +6,8 @@ using subsys;
 
 namespace tests
 {
-	public class projectTests : IDisposable
+	public class projectTests : tempFolderTests
 	{
-		readonly string dir = Directory.CreateTempSubdirectory().FullName;
-
-		public void Dispose() {
-			Directory.Delete(dir, true);
-		}
-
 		static readonly string[] suffixes = {"", "_dataclasses", "_defaults", "_defines", "_descriptors", "_display", "_methods", "_objects"};
 
 		string newProject() {
