@@ -11,12 +11,11 @@ namespace tests
 		static readonly string[] suffixes = {"", "_dataclasses", "_defaults", "_defines", "_descriptors", "_display", "_methods", "_objects"};
 
 		string newProject() {
-			string p = dir;
-			Directory.CreateDirectory(Path.Combine(p, "Generators"));
-			Directory.CreateDirectory(Path.Combine(p, "Diagnosis"));
-			Directory.CreateDirectory(Path.Combine(p, "Coordinator", "Interface"));
-			File.WriteAllText(Path.Combine(p, "Coordinator", "Interface", "subsystem_idx.h"), "");
-			return p;
+			Directory.CreateDirectory(Path.Combine(dir, "Generators"));
+			Directory.CreateDirectory(Path.Combine(dir, "Diagnosis"));
+			Directory.CreateDirectory(Path.Combine(dir, "Coordinator", "Interface"));
+			File.WriteAllText(Path.Combine(dir, "Coordinator", "Interface", "subsystem_idx.h"), "");
+			return dir;
 		}
 
 		static string addSubsys(string p, string name, params string[] skip) {

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Runtime.CompilerServices;
 
 namespace csv
 {
@@ -140,8 +139,6 @@ namespace csv
 			string[,] reservedDataTMP;
 			int ir, ic;
 			int irr;
-			int dimX;
-			int colsMisMatched;
 			StreamReader sr=null;
 			char[] charSeparators = new char[] {';'};
 
@@ -157,8 +154,7 @@ namespace csv
 				sr = new StreamReader(path);
 			}
 			catch(IOException) {
-				NullReferenceException e = new NullReferenceException(error);
-				throw e;
+				throw new NullReferenceException(error);
 			}
 
 			try {
@@ -166,11 +162,10 @@ namespace csv
 				//prima riga con titoli colonne
 				line = sr.ReadLine();
 				words = line.Split(charSeparators);
-				colsMisMatched = words.Length;
 
 				//Inizializzazione Matrici per la gestione di grosse quantità di dati
-				cols = colsMisMatched;
-				reservedDataTMP = new string[100, colsMisMatched];// POTENZIALE PROBLEMA IL NUMERO DI RIGHE DEL FILE .CSV DEVE ESSERE MINORE DI 100
+				cols = words.Length;
+				reservedDataTMP = new string[100, cols];// POTENZIALE PROBLEMA IL NUMERO DI RIGHE DEL FILE .CSV DEVE ESSERE MINORE DI 100
 				dataTMP = new string[10000, cols];				// POTENZIALE PROBLEMA IL NUMERO DI RIGHE DEL FILE .CSV DEVE ESSERE MINORE DI 10000
 
 				//acquisizione colonne
@@ -186,11 +181,8 @@ namespace csv
 
 					#region Misure Adottate Per il filtro di file .csv corrotti
 
-					colsMisMatched = words.Length;
-					dimX = cols;
-
-					if(colsMisMatched != dimX) {
-						if(colsMisMatched < dimX)
+					if(words.Length != cols) {
+						if(words.Length < cols)
 							error = "Too few columns";
 						else
 							error = "Too much columns";
@@ -207,8 +199,7 @@ namespace csv
 								reservedDataTMP.SetValue(words[ic], irr, ic);
 							}
 							catch(Exception) {
-								Exception ecc = new Exception("Temporany Reserved Data array out of bounds");
-								throw ecc;
+								throw new Exception("Temporany Reserved Data array out of bounds");
 							}
 
 							++ic;
@@ -221,8 +212,7 @@ namespace csv
 								dataTMP.SetValue(words[ic], ir, ic);
 							}
 							catch(Exception) {
-								Exception ecc = new Exception("Temporany Data array out of bounds");
-								throw ecc;
+								throw new Exception("Temporany Data array out of bounds");
 							}
 
 							++ic;

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Runtime.CompilerServices;
 using csv;
 
 namespace subsys
@@ -45,9 +44,7 @@ namespace subsys
 		private void load(){
 			string errors = "";
 			string parDir;
-			csvObj cstudio;
-			string csForStat = subsysName;
-			parDir = Path.Combine(path, csForStat, "Definition", csForStat);
+			parDir = Path.Combine(path, subsysName, "Definition", subsysName);
 
 			//define all files path
 			string csPath = parDir + ".csv";
@@ -61,9 +58,8 @@ namespace subsys
 			#region Initialize All Files
 			//csstudio load opening
 			try {
-				cstudio = new csvObj(csPath);
-				info = cstudio;
-				subsysShortName = (string)cstudio.data.GetValue(1,2);
+				info = new csvObj(csPath);
+				subsysShortName = (string)info.data.GetValue(1,2);
 			}
 			catch(NullReferenceException e) {
 				errors += e.Message +"\n";
