@@ -80,9 +80,9 @@ namespace csv
 		public static void write(string path, string[] colName, string[,] reservedData, string[,] data, int cols) {
 			//varibili
 			string line=null;
-			int ir, i, ic, ci;
+			int ir, irr, i, ic;
 
-			StreamWriter sr = new StreamWriter(path);
+			StreamWriter sw = new StreamWriter(path);
 
 			ic = 0;
 			if(0 < cols) {
@@ -93,23 +93,23 @@ namespace csv
 					ic++;
 				}while(ic < cols);
 			}
-			sr.WriteLine(line);
-			ci = 0;
+			sw.WriteLine(line);
+			irr = 0;
 			if(0 < reservedData.Length / cols) {
 				do {
 					line = "";
 					i=0;
 					if(0 < cols) {
 						do {
-							line += reservedData.GetValue(ci, i);
+							line += reservedData.GetValue(irr, i);
 							if(i+1 != cols)
 								line += ";";
 							i++;
 						}while(i < cols);
 					}
-					sr.WriteLine(line);
-					ci++;
-				}while(ci < (reservedData.Length / cols));
+					sw.WriteLine(line);
+					irr++;
+				}while(irr < (reservedData.Length / cols));
 			}
 
 			ir=0;
@@ -125,11 +125,11 @@ namespace csv
 							ic++;
 						}while(ic < cols);
 					}
-					sr.WriteLine(line);
+					sw.WriteLine(line);
 					ir++;
 				}while(ir < (data.Length / cols));
 			}
-			sr.Close();
+			sw.Close();
 		}
 
 		private void load() {

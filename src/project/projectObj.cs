@@ -69,7 +69,7 @@ namespace project
 			string[] dirSubsysNames;
 			DirectoryInfo folderPathtmp;
 			FileInfo[] allFilestmp;
-			IEnumerator FilesLisTtmp;
+			IEnumerator FilesListtmp;
 			i = 0;
 			dirSubsysNames = new string[10000];
 			#region Kind of subsystem
@@ -88,17 +88,17 @@ namespace project
 				try {
 					folderPathtmp = new DirectoryInfo(definitionFolder);
 					allFilestmp = folderPathtmp.GetFiles();
-					FilesLisTtmp = Array.ConvertAll(allFilestmp, f => f.Name).GetEnumerator();
+					FilesListtmp = Array.ConvertAll(allFilestmp, f => f.Name).GetEnumerator();
 					int j;
 					for(j = 0; j < filemap.Length; j++){
 						subsysValid = false;
-						while (FilesLisTtmp.MoveNext()){
-							if(filemap[j] == FilesLisTtmp.Current.ToString().ToLower()) {
+						while (FilesListtmp.MoveNext()){
+							if(filemap[j] == FilesListtmp.Current.ToString().ToLower()) {
 								subsysValid = true;
 								break;
 							}
 						}
-						FilesLisTtmp.Reset();
+						FilesListtmp.Reset();
 						if(!subsysValid)
 							break;
 					}
